@@ -85,4 +85,25 @@ namespace LogIt {
             return (float)(float) Math.Round( Convert.ToDecimal(this.BaseGet(key)),2);
         }
     }
+
+    /*
+         * The decimal twin of SummedKeyCollection, for costs.
+         */
+    public class SummedKeyCostCollection : System.Collections.Specialized.NameObjectCollectionBase {
+        public SummedKeyCostCollection() {
+        }
+
+        public void add( string key, decimal cost) {
+
+            if (this.BaseGet(key) != null) {
+                this.BaseSet(key, (decimal) this.BaseGet(key) + cost);
+            } else {
+                this.BaseSet(key, cost);
+            }
+        }
+
+        public decimal getSum(string key) {
+            return Math.Round( Convert.ToDecimal(this.BaseGet(key)),2);
+        }
+    }
 }

@@ -175,6 +175,7 @@ namespace LogIt
             this.cboTasks.Name = "cboTasks";
             this.cboTasks.Size = new System.Drawing.Size(121, 21);
             this.cboTasks.TabIndex = 3;
+            this.cboTasks.Click += new System.EventHandler(this.cboTask_Click);
             // 
             // button1
             // 
