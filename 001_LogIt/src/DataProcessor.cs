@@ -884,9 +884,7 @@ namespace LogIt
 
                 try
                 {
-                    // "M2" is not a standard numeric format, so the output depends on how the cost
-                    // type formats it; the catch writes 0 if it throws.
-                    sb.Append(string.Format("{0:M2},", le.cost));
+                    sb.Append(string.Format("{0:f2},", le.cost));
                 }
                 catch (Exception)
                 {
