@@ -882,11 +882,10 @@ namespace LogIt
 
 		private void ReportHTML_SizeChanged(object sender, System.EventArgs e)
 		{
-			// Sizes come from Form.ActiveForm, which is the currently focused form and may be null
-			// or a different window when this fires; the offsets 40 and 125 are fixed margins.
-			webBrowser1.Width = Form.ActiveForm.Width-40;
-			webBrowser1.Height = Form.ActiveForm.Height-125;
-			Form.ActiveForm.Refresh();
+			// The offsets 40 and 125 are fixed margins.
+			webBrowser1.Width = this.Width-40;
+			webBrowser1.Height = this.Height-125;
+			this.Refresh();
 		}
 
 

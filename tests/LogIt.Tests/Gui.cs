@@ -17,8 +17,12 @@ namespace LogIt.Tests
     {
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
 
+        static Exception uiFailure;
+
         static Gui()
         {
+            // An exception in an event handler fails the running test instead of ending the loop.
+            Application.ThreadException += (s, e) => uiFailure = e.Exception;
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", newDir());
             Thread ui = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); });
             ui.IsBackground = true;
@@ -40,9 +44,10 @@ namespace LogIt.Tests
             {
                 work.Add(() =>
                 {
+                    uiFailure = null;
                     try { test(); }
                     catch (Exception e) { failure = e; }
-                    finally { closeAll(); done.Set(); }
+                    finally { closeAll(); failure = failure ?? uiFailure; done.Set(); }
                 });
                 done.Wait();
             }
@@ -76,7 +81,9 @@ namespace LogIt.Tests
 
         public static T find<T>(Control root, string name) where T : Control
         {
-            return (T)root.Controls.Find(name, true)[0];
+            Control[] found = root.Controls.Find(name, true);
+            if (found.Length == 0) throw new ArgumentException(name + " is not on " + root.Name + (root.IsDisposed ? ", which is disposed" : ""));
+            return (T)found[0];
         }
 
         public static T field<T>(object owner, string name)
