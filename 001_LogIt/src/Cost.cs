@@ -21,7 +21,7 @@ namespace LogIt
             InitializeComponent();
             this.p_entry = entry;
             this.txtCost.Text = entry.cost.ToString();
-            this.txtCostNotes.Text = entry.cost_notes;
+            this.txtCostNotes.Text = entry.cost_notes.Trim();
         }
 
         private void InitializeComponent()

@@ -44,7 +44,7 @@ namespace LogIt
             // 
             // btnEdit
             // 
-            this.btnEdit.Location = new System.Drawing.Point(180, 200);
+            this.btnEdit.Location = new System.Drawing.Point(213, 200);
             this.btnEdit.Name = "btnEdit";
             this.btnEdit.Size = new System.Drawing.Size(75, 23);
             this.btnEdit.TabIndex = 1;
@@ -65,7 +65,7 @@ namespace LogIt
             // 
             this.AcceptButton = this.btnEdit;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(267, 235);
+            this.ClientSize = new System.Drawing.Size(300, 235);
             this.Controls.Add(this.lblEditDate);
             this.Controls.Add(this.calEdit);
             this.Controls.Add(this.btnEdit);

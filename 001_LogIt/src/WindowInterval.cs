@@ -36,14 +36,14 @@ namespace LogIt
             // 
             // txtInterval
             // 
-            this.txtInterval.Location = new System.Drawing.Point(212, 12);
+            this.txtInterval.Location = new System.Drawing.Point(240, 12);
             this.txtInterval.Name = "txtInterval";
             this.txtInterval.Size = new System.Drawing.Size(60, 20);
             this.txtInterval.TabIndex = 0;
             // 
             // btnOK
             // 
-            this.btnOK.Location = new System.Drawing.Point(116, 45);
+            this.btnOK.Location = new System.Drawing.Point(144, 45);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(75, 23);
             this.btnOK.TabIndex = 1;
@@ -53,7 +53,7 @@ namespace LogIt
             // btnCancel
             // 
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.btnCancel.Location = new System.Drawing.Point(197, 45);
+            this.btnCancel.Location = new System.Drawing.Point(225, 45);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(75, 23);
             this.btnCancel.TabIndex = 2;
@@ -63,7 +63,7 @@ namespace LogIt
             // 
             this.AcceptButton = this.btnOK;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(284, 80);
+            this.ClientSize = new System.Drawing.Size(312, 80);
             this.Controls.Add(this.lblInterval);
             this.Controls.Add(this.txtInterval);
             this.Controls.Add(this.btnOK);
