@@ -56,17 +56,21 @@ namespace LogIt
         {
             SystemEvents.SessionEnding += new SessionEndingEventHandler(SystemEvents_SessionEnding);
             InitializeComponent();
-            CreateHandle();
             p_log = new Log(this);
             notifyIcon1.Icon = p_log.Icon;
             notifyIcon1.Visible = true;
             setInterval(Config.instance().WindowInterval);
         }
 
+        /// <summary>
+        /// The tray icon is disposed by name as well, since Mono's NotifyIcon does not join the
+        /// container it is given.
+        /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && components != null)
+            if (disposing)
             {
+                notifyIcon1.Dispose();
                 components.Dispose();
             }
             base.Dispose(disposing);
@@ -117,15 +121,15 @@ namespace LogIt
             this.Name = "LogIt";
             this.ShowInTaskbar = false;
             this.Text = "LogIt! Time Logger";
+            this.Load += new System.EventHandler(this.LogIt_Load);
         }
 
         /// <summary>
-        /// The form is never shown; its handle is made in the constructor so that closing or
-        /// disposing it ends the message loop.
+        /// The form only carries the tray icon and the timer, so it hides as soon as it is shown.
         /// </summary>
-        protected override void SetVisibleCore(bool value)
+        private void LogIt_Load(object sender, EventArgs e)
         {
-            base.SetVisibleCore(false);
+            BeginInvoke(new MethodInvoker(Hide));
         }
 
         /// <summary>
@@ -162,7 +166,6 @@ namespace LogIt
         {
             didUserCloseApp = true;
             p_log.Close();
-            notifyIcon1.Visible = false;
             Close();
         }
 
