@@ -123,5 +123,33 @@ namespace LogIt.Tests
                 Assert.Equal(15, Properties.Settings.Default.popupInterval);
             });
         }
+
+        [Fact]
+        public void popsLogUpOnTimerAndExitsFromTray()
+        {
+            Gui.run(() =>
+            {
+                Gui.freshData();
+                LogIt main = LogIt.instance();
+                Log log = Gui.field<Log>(main, "p_log");
+                Gui.field<Timer>(main, "timerPopup").Interval = 200;
+                bool popped = false;
+                Timer later = new Timer();
+                later.Interval = 1500;
+                later.Tick += (s, e) =>
+                {
+                    later.Stop();
+                    popped = log.Visible;
+                    Gui.field<MenuItem>(main, "mnuExit").PerformClick();
+                };
+                later.Start();
+
+                Application.Run(main);
+
+                Assert.True(popped);
+                Assert.True(main.IsDisposed);
+                Assert.True(log.IsDisposed);
+            });
+        }
     }
 }
