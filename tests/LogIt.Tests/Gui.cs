@@ -1,9 +1,11 @@
 using System;
+using System.Collections;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using LogItInstall1;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -11,7 +13,8 @@ namespace LogIt.Tests
 {
     /// <summary>
     /// Runs every test's forms on one UI thread, finds controls by name, answers dialogs while
-    /// they are open, and gives each test an empty data folder and registry.
+    /// they are open, and starts each test behind the trial check with an empty data folder, in a
+    /// registry of the tests' own.
     /// </summary>
     static class Gui
     {
@@ -64,10 +67,26 @@ namespace LogIt.Tests
         }
 
         /// <summary>
-        /// A new data folder and a DataProcessor that has not read it yet, as at a first start.
+        /// Passes the start's trial check as an installed copy does: the installer writes the
+        /// trial start when there is none, and closing About must leave the main form.
+        /// </summary>
+        static void start()
+        {
+            new Installer1().Install(new Hashtable());
+            LogIt main = LogIt.instance();
+            About about = new About(main);
+            about.Show();
+            about.Close();
+            if (main.IsDisposed) throw new InvalidOperationException("The trial has run out.");
+        }
+
+        /// <summary>
+        /// Behind the trial check, a new data folder and a DataProcessor that has not read it yet,
+        /// as at a first start.
         /// </summary>
         public static string freshData()
         {
+            start();
             string home = newDir();
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
             typeof(DataProcessor).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
