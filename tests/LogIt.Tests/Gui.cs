@@ -150,13 +150,5 @@ namespace LogIt.Tests
             });
             return () => text;
         }
-
-        /// <summary>
-        /// Lets the UI thread handle its pending messages.
-        /// </summary>
-        public static void pump()
-        {
-            for (int i = 0; i < 5; i++) { Application.DoEvents(); Thread.Sleep(20); }
-        }
     }
 }
