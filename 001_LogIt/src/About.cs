@@ -50,6 +50,7 @@ namespace LogIt
 			if( disposing && (components != null) ){
 				components.Dispose();
 			}
+			SystemEvents.SessionEnding -= new SessionEndingEventHandler(SystemEvents_SessionEnding);
 			base.Dispose( disposing );
 		}
 

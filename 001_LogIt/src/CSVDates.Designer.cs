@@ -17,6 +17,7 @@ namespace LogIt
             {
                 components.Dispose();
             }
+            Microsoft.Win32.SystemEvents.SessionEnding -= new Microsoft.Win32.SessionEndingEventHandler( SystemEvents_SessionEnding );
             base.Dispose( disposing );
         }
 

@@ -10,7 +10,7 @@ namespace LogIt
         #region Initialization
         /// <summary>
         /// The form subscribes to a static system event, so the process-wide event holds a
-        /// reference to this form until the handler is removed.
+        /// reference to this form until Dispose removes the handler.
         /// </summary>
         public CSVDates()
         {

@@ -64,7 +64,7 @@ namespace LogIt
         private void init()
         {
             m_helpFileRelPathFromAppRoot = "\\help\\LogItHelp.chm";
-            m_helpFileProviderNameSpacePath = @"C:\Users\Developer\Documents\Dev\LogIt\help\LogItHelp.chm";
+            m_helpFileProviderNameSpacePath = Application.StartupPath + m_helpFileRelPathFromAppRoot;
             m_supportURL = "http://logit.example";
             m_supportEmail = "support@logit.example";
             try

@@ -345,18 +345,20 @@ namespace LogIt
                     Logger.getInstance().logMsg("Error copying old data from " + paFolder + "\\logitdata.dat" + " to " + dataDir + "\\logitdata.da1");
                     Logger.getInstance().logMsg(e.Message);
                 }
-                try
+            }
+            // An old data file in the data folder itself is taken whether or not the program's
+            // data folder exists.
+            try
+            {
+                if (File.Exists(dataDir + "\\logitdata.dat" ))
                 {
-                    if (File.Exists(dataDir + "\\logitdata.dat" ))
-                    {
-                        File.Copy(dataDir + "\\logitdata.dat", dataDir + "\\logitdata.da2");
-                    }
+                    File.Copy(dataDir + "\\logitdata.dat", dataDir + "\\logitdata.da2");
                 }
-                catch (Exception e)
-                {
-                    Logger.getInstance().logMsg("Error copying old data from " + dataDir + "\\logitdata.dat" + " to " + dataDir + "\\logitdata.da2");
-                    Logger.getInstance().logMsg(e.Message);
-                }
+            }
+            catch (Exception e)
+            {
+                Logger.getInstance().logMsg("Error copying old data from " + dataDir + "\\logitdata.dat" + " to " + dataDir + "\\logitdata.da2");
+                Logger.getInstance().logMsg(e.Message);
             }
 
             // The three old files are concatenated in this order; AppendLine after the first two
@@ -600,10 +602,12 @@ namespace LogIt
                     msg += "and try your changes again.";
 
                     MessageBox.Show(msg, "Error Saving Changes");
-                    // mainForm is null in both wrapper overloads, so this path is only usable
-                    // through the three-argument call that passes a form.
-                    mainForm.Close();
-                    mainForm.Dispose();
+                    // mainForm is null in both wrapper overloads; then only false is returned.
+                    if (mainForm != null)
+                    {
+                        mainForm.Close();
+                        mainForm.Dispose();
+                    }
                     return false;
                 }
             }
@@ -857,8 +861,7 @@ namespace LogIt
         }
         
         /// <summary>
-        /// Text fields are wrapped in quotes but embedded quotes are not doubled, so a value
-        /// containing a quote breaks that row for CSV readers.
+        /// Text fields are wrapped in quotes, and quotes inside them are doubled.
         /// </summary>
         public bool ExportToCSV(LogEntryColl lec, string filePathAndName)
         {
@@ -869,10 +872,10 @@ namespace LogIt
             {
                 sb.Append(le.TimeLogged.ToString("yyyy-MM-dd HH:mm:ss"));
                 sb.Append(",");
-                sb.Append(string.Format("\"{0}\",", le.ProjectName));
-                sb.Append(string.Format("\"{0}\",", le.ProjectCode));
-                sb.Append(string.Format("\"{0}\",", le.Task));
-                sb.Append(string.Format("\"{0}\",", le.Annotation));                
+                sb.Append(string.Format("\"{0}\",", le.ProjectName.Replace("\"", "\"\"")));
+                sb.Append(string.Format("\"{0}\",", le.ProjectCode.Replace("\"", "\"\"")));
+                sb.Append(string.Format("\"{0}\",", le.Task.Replace("\"", "\"\"")));
+                sb.Append(string.Format("\"{0}\",", le.Annotation.Replace("\"", "\"\"")));                
                 try
                 {
                     sb.Append(string.Format("{0:f2},", le.Hours));
@@ -894,7 +897,7 @@ namespace LogIt
                 // Throws if cost_notes is null; there is no catch around this.
                 if (le.cost_notes.Length > 0)
                 {
-                    sb.AppendLine(string.Format("\"{0}\"", le.cost_notes));
+                    sb.AppendLine(string.Format("\"{0}\"", le.cost_notes.Replace("\"", "\"\"")));
                 }
                 else
                 {
@@ -962,6 +965,12 @@ namespace LogIt
                 Logger.getInstance().logMsg(e.StackTrace);
             }
             catch (DirectoryNotFoundException e)
+            {
+                ret = false;
+                Logger.getInstance().logMsg(e.Message);
+                Logger.getInstance().logMsg(e.StackTrace);
+            }
+            catch (IOException e)
             {
                 ret = false;
                 Logger.getInstance().logMsg(e.Message);

@@ -374,6 +374,7 @@ namespace LogIt
 			this.Controls.Add(this.pnlLogs);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.KeyPreview = true;
 			this.MaximizeBox = false;
 			this.Menu = this.mainMenu;
 			this.MinimizeBox = false;
@@ -638,9 +639,10 @@ namespace LogIt
 		/// <param name="keepThese"></param>
 		private void repopulateForm(ArrayList keepThese, LogEntryColl doNotKeepColl)
 		{
-			// The panel is emptied and only the kept entries are re-added. Starting at -5 puts the
-			// first entry at 0 and each next one 5 px below the previous one.
+			// The panel is emptied and only the help label and the kept entries are re-added.
+			// Starting at -5 puts the first entry at 0 and each next one 5 px below the previous one.
 			pnl1.Controls.Clear(); 
+			pnl1.Controls.Add(this.lblHelp);
 
 			int top = -5; 
 
@@ -817,6 +819,7 @@ namespace LogIt
 			System.Windows.Forms.Form reportForm = new ReportDates();
 			reportForm.TopMost = true;
 			reportForm.ShowDialog();
+			reportForm.Dispose();
 			// The log window is hidden only after the report dialog closes.
 			this.Hide();
 		}
@@ -1020,8 +1023,8 @@ namespace LogIt
 			win.BringToFront();
 			// The main form's TopMost is turned off so it doesn't cover the modal dialog.
 			LogIt.instance().TopMost = false;
-			win.ShowDialog();
 			win.TopMost = true;
+			win.ShowDialog();
 		}
 	}
 }

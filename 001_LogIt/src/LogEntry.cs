@@ -88,12 +88,12 @@ namespace LogIt
 			bool valid = true;
 
 			// Accepted lengths are 6 (no cost) or 8 (with cost and notes). A wrong length is
-			// flagged, but the indexing below still runs, so an array shorter than 6 throws
-			// IndexOutOfRangeException from here.
+			// flagged, and a shorter array is padded to 6 so its missing fields read as blank.
 			if (linearray.Length != 6 && linearray.Length != 8) 
 			{
 				logMalformedLineArray(linearray);
 				valid = false;
+				Array.Resize(ref linearray, Math.Max(linearray.Length, 6));
 
 			} 
 			try
@@ -120,14 +120,14 @@ namespace LogIt
 				//convert from string to float
 				try 
 				{
-					// A bad hours value is logged but does not set valid to false, so the entry
-					// stays valid with zero hours.
+					// A bad hours value is logged and makes the entry invalid.
 					Hours = float.Parse(linearray[1]);
 				}
 				catch (Exception e) 
 				{
 					logMalformedLineArray (linearray);
 					Logger.getInstance().logMsg(e.GetType()+" in Single.Parse("+linearray[1]+")");
+					valid = false;
 				}
 
 			}//line.array[1]

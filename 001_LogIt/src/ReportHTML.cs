@@ -27,8 +27,8 @@ namespace LogIt
 
 		public ReportHTML(ReportItemColl ric)
 		{
-			// Subscribes to a static event, so the handler keeps this form reachable until it is
-			// detached; Dispose shown here never detaches it.
+			// Subscribes to a static event, so the handler keeps this form reachable until Dispose
+			// detaches it.
 			SystemEvents.SessionEnding += new SessionEndingEventHandler(SystemEvents_SessionEnding);
 			InitializeComponent();
 
@@ -45,6 +45,7 @@ namespace LogIt
 		{
 			if( disposing )
 			{
+				SystemEvents.SessionEnding -= new SessionEndingEventHandler(SystemEvents_SessionEnding);
 				if (components != null) 
 				{
 					components.Dispose();
@@ -400,9 +401,8 @@ namespace LogIt
 			if (p_ric.showCosts) 
 			{
 				tr(sb);
-				// This label spans three columns plus one amount cell, so this row has four
-				// columns, not five.
-				writeTD("Total Associated Costs For Report", sb, 3, "reporttotal");
+				// As for the hours, a four-column label plus one amount cell fills the five columns.
+				writeTD("Total Associated Costs For Report", sb, 4, "reporttotal");
 				writeTD(costSummaryForReport.ToString("C"), sb, "reporttotal", HorizontalAlignment.Right);
 				tr2(sb);
 			}

@@ -506,6 +506,7 @@ namespace LogIt
                 this.errorProvider3.SetError(this.txtNote, "");
             }
             try{
+                this.errorProvider4.SetError(this.txtHours, "");
                 // Only these two exceptions are caught, so an OverflowException from a very large
                 // number is not turned into a field error.
                 if ( this.txtHours.Text.Trim().Length==0) {
@@ -627,6 +628,7 @@ namespace LogIt
             this.txtHours.Text = "0";
             setTotalHours();
             this.Parent.Controls.Remove(this);
+            this.Dispose();
         }
 
         private void txtHours_TextChanged(object sender, System.EventArgs e) {
@@ -652,6 +654,7 @@ namespace LogIt
         {
             Cost c = new Cost(this);
             c.ShowDialog();
+            c.Dispose();
 
 
         }

@@ -21,7 +21,8 @@ namespace LogIt.Tests
                     "2026-03-02 09:00:00~2~acme~QA~Testing~six field note",
                     "2026-03-03 09:00:00~0.5~Acme~DEV~Design~eight field note~12.50~parking",
                     "2026-03-04 09:00:00~1~Acme~DEV~seven~fields~here",
-                    "2026-03-05 09:00:00~~Acme~DEV~Design~no hours~0~" });
+                    "2026-03-05 09:00:00~~Acme~DEV~Design~no hours~0~",
+                    "2026-03-06 09:00:00~abc~Acme~DEV~Design~hours not a number~0~ " });
 
                 LogEntryColl lec = DataProcessor.getInstance().getAllLogEntries();
 
@@ -68,6 +69,26 @@ namespace LogIt.Tests
             });
         }
 
+        /// <summary>
+        /// An old data file in the data folder is converted even when the program has no data
+        /// folder beside it.
+        /// </summary>
+        [Fact]
+        public void convertsOldDataFileOfDataFolder()
+        {
+            Gui.run(() =>
+            {
+                string dir = Gui.freshData();
+                Assert.False(Directory.Exists(Path.Combine(Application.StartupPath, "data")));
+                File.WriteAllLines(Path.Combine(dir, "logitdata.dat"), new string[] { "2025-02-10 17:00:00~2~Beta~OPS~Support~from the data folder" });
+
+                DataProcessor.getInstance();
+
+                Assert.Equal(new string[] { "2025-02-10 17:00:00~2~Beta~OPS~Support~from the data folder~0~ " }, File.ReadAllLines(Gui.dataFile(dir)));
+                Assert.True(File.Exists(Path.Combine(dir, "converted", "oldDataFile4.has_been_converted")));
+            });
+        }
+
         [Fact]
         public void exportsDateRangeToCsv()
         {
@@ -85,6 +106,12 @@ namespace LogIt.Tests
                 Assert.Equal(new string[] {
                     "\"DateTime\",\"ProjectName\",\"Code\",\"Task\",\"Notes\",\"Hours\",\"Associated Cost\",\"Cost Notes\"",
                     "2026-03-02 10:15:00,\"Acme\",\"DEV\",\"Design\",\"inside\",1.50,12.50,\"parking\"" }, File.ReadAllLines(csv));
+
+                // A file that another program holds open is reported as a failed export.
+                using (new FileStream(csv, FileMode.Open, FileAccess.Read, FileShare.None))
+                {
+                    Assert.False(DataProcessor.getInstance().ExportToCSV(new DateTime(2026, 3, 2), new DateTime(2026, 3, 2), csv));
+                }
             });
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -64,6 +65,12 @@ namespace LogIt.Tests
                 Assert.Contains(row, Gui.find<Panel>(log, "pnl1").Controls.Cast<Control>());
                 Assert.Equal(new string[] { "Acme", "DEV", "design review", "" },
                     new string[] { row.cboProject.Text, row.cboProjCode.Text, row.txtNote.Text, row.txtHours.Text });
+
+                // Back from the tray, the help still shows over its picture.
+                log.Show();
+                typeof(Control).GetMethod("OnMouseEnter", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(Gui.find<PictureBox>(log, "pictureBox1"), new object[] { EventArgs.Empty });
+                Assert.True(Gui.find<Label>(log, "lblHelp").Visible);
             });
         }
 
