@@ -33,13 +33,13 @@ namespace LogIt
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CSVDates));
             this.calStartExp = new System.Windows.Forms.MonthCalendar();
             this.calEndExp = new System.Windows.Forms.MonthCalendar();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblChooseDates = new System.Windows.Forms.Label();
             this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
             this.btnExport = new System.Windows.Forms.Button();
-            this.btnCancelx = new System.Windows.Forms.Button();
-            this.label2 = new System.Windows.Forms.Label();
-            this.label3 = new System.Windows.Forms.Label();
-            this.textBox1 = new System.Windows.Forms.TextBox();
+            this.btnCancel = new System.Windows.Forms.Button();
+            this.lblStartDate = new System.Windows.Forms.Label();
+            this.lblEndDate = new System.Windows.Forms.Label();
+            this.txtDescription = new System.Windows.Forms.TextBox();
             this.errorProvider1 = new System.Windows.Forms.ErrorProvider(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).BeginInit();
             this.SuspendLayout();
@@ -58,14 +58,14 @@ namespace LogIt
             this.calEndExp.TabIndex = 1;
             this.calEndExp.Validating += new System.ComponentModel.CancelEventHandler(this.calEndExp_Validating);
             // 
-            // label1
+            // lblChooseDates
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(37, 63);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(285, 13);
-            this.label1.TabIndex = 2;
-            this.label1.Text = "Please choose the starting and ending dates for the export.";
+            this.lblChooseDates.AutoSize = true;
+            this.lblChooseDates.Location = new System.Drawing.Point(37, 63);
+            this.lblChooseDates.Name = "lblChooseDates";
+            this.lblChooseDates.Size = new System.Drawing.Size(285, 13);
+            this.lblChooseDates.TabIndex = 2;
+            this.lblChooseDates.Text = "Please choose the starting and ending dates for the export.";
             // 
             // btnExport
             // 
@@ -77,44 +77,44 @@ namespace LogIt
             this.btnExport.UseVisualStyleBackColor = true;
             this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
             // 
-            // btnCancelx
+            // btnCancel
             // 
-            this.btnCancelx.Location = new System.Drawing.Point(40, 277);
-            this.btnCancelx.Name = "btnCancelx";
-            this.btnCancelx.Size = new System.Drawing.Size(75, 23);
-            this.btnCancelx.TabIndex = 4;
-            this.btnCancelx.Text = "Cancel";
-            this.btnCancelx.UseVisualStyleBackColor = true;
-            this.btnCancelx.Click += new System.EventHandler(this.btnCancelx_Click);
+            this.btnCancel.Location = new System.Drawing.Point(40, 277);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(75, 23);
+            this.btnCancel.TabIndex = 4;
+            this.btnCancel.Text = "Cancel";
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
-            // label2
+            // lblStartDate
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(91, 249);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(55, 13);
-            this.label2.TabIndex = 5;
-            this.label2.Text = "Start Date";
+            this.lblStartDate.AutoSize = true;
+            this.lblStartDate.Location = new System.Drawing.Point(91, 249);
+            this.lblStartDate.Name = "lblStartDate";
+            this.lblStartDate.Size = new System.Drawing.Size(55, 13);
+            this.lblStartDate.TabIndex = 5;
+            this.lblStartDate.Text = "Start Date";
             // 
-            // label3
+            // lblEndDate
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(337, 249);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(52, 13);
-            this.label3.TabIndex = 6;
-            this.label3.Text = "End Date";
+            this.lblEndDate.AutoSize = true;
+            this.lblEndDate.Location = new System.Drawing.Point(337, 249);
+            this.lblEndDate.Name = "lblEndDate";
+            this.lblEndDate.Size = new System.Drawing.Size(52, 13);
+            this.lblEndDate.TabIndex = 6;
+            this.lblEndDate.Text = "End Date";
             // 
-            // textBox1
+            // txtDescription
             // 
-            this.textBox1.BackColor = System.Drawing.SystemColors.ButtonFace;
-            this.textBox1.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.textBox1.Location = new System.Drawing.Point(40, 3);
-            this.textBox1.Multiline = true;
-            this.textBox1.Name = "textBox1";
-            this.textBox1.Size = new System.Drawing.Size(430, 48);
-            this.textBox1.TabIndex = 7;
-            this.textBox1.Text = resources.GetString("textBox1.Text");
+            this.txtDescription.BackColor = System.Drawing.SystemColors.ButtonFace;
+            this.txtDescription.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.txtDescription.Location = new System.Drawing.Point(40, 3);
+            this.txtDescription.Multiline = true;
+            this.txtDescription.Name = "txtDescription";
+            this.txtDescription.Size = new System.Drawing.Size(430, 48);
+            this.txtDescription.TabIndex = 7;
+            this.txtDescription.Text = resources.GetString("txtDescription.Text");
             // 
             // errorProvider1
             // 
@@ -125,12 +125,12 @@ namespace LogIt
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(500, 312);
-            this.Controls.Add(this.textBox1);
-            this.Controls.Add(this.label3);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.btnCancelx);
+            this.Controls.Add(this.txtDescription);
+            this.Controls.Add(this.lblEndDate);
+            this.Controls.Add(this.lblStartDate);
+            this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnExport);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.lblChooseDates);
             this.Controls.Add(this.calEndExp);
             this.Controls.Add(this.calStartExp);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
@@ -151,13 +151,13 @@ namespace LogIt
 
         private System.Windows.Forms.MonthCalendar calStartExp;
         private System.Windows.Forms.MonthCalendar calEndExp;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblChooseDates;
         private System.Windows.Forms.SaveFileDialog saveFileDialog1;
         private System.Windows.Forms.Button btnExport;
-        private System.Windows.Forms.Button btnCancelx;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.TextBox textBox1;
+        private System.Windows.Forms.Button btnCancel;
+        private System.Windows.Forms.Label lblStartDate;
+        private System.Windows.Forms.Label lblEndDate;
+        private System.Windows.Forms.TextBox txtDescription;
         private System.Windows.Forms.ErrorProvider errorProvider1;
 
 

@@ -22,14 +22,14 @@ namespace LogIt
         #region Event Handlers
         private void CSVDates_Load( object sender, EventArgs e )
         {
-            // Set at load time, so this text overwrites whatever the designer assigned to textBox1
-            // from the resource file.
-            this.textBox1.Text = "This will export all the log entries in the date span selected to "
+            // Set at load time, so this text overwrites whatever the designer assigned to
+            // txtDescription from the resource file.
+            this.txtDescription.Text = "This will export all the log entries in the date span selected to "
                 + "a comma separated values file.  The first line in the resulting CSV file will be the column "
                 + "names.  All text values will be double quoted in the file.";
         }
 
-        private void btnCancelx_Click( object sender, EventArgs e )
+        private void btnCancel_Click( object sender, EventArgs e )
         {
             this.Close();
         }

@@ -20,22 +20,22 @@ namespace LogIt
 		private System.Windows.Forms.Panel pnlLogs;
 		private System.Windows.Forms.Button btnSave;
 		private System.Windows.Forms.Button btnLater;
-		private System.Windows.Forms.MenuItem menuItem1;
+		private System.Windows.Forms.MenuItem menuItemReports;
 		private System.Windows.Forms.Label lblProject;
 		private System.Windows.Forms.Label lblProjCode;
 		private System.Windows.Forms.Label lblNotes;
 		private System.Windows.Forms.Label lblHrs;
 		private System.Windows.Forms.Button btnAdd;
-		private System.Windows.Forms.Panel pnl1;
+		private System.Windows.Forms.Panel pnlEntries;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Timer timerUpdate;
 		private System.Windows.Forms.ToolTip toolTip1;
 		private System.Windows.Forms.Label labelDesc;
 		private ctlLogEntry p_ctlLogEntry;
 		private System.Windows.Forms.MenuItem menuItemModify;
-		private System.Windows.Forms.MenuItem menuItem2;
+		private System.Windows.Forms.MenuItem menuItemHelp;
 		private System.Windows.Forms.Timer timerWindowTime;
-		private System.Windows.Forms.MenuItem menuItem3;
+		private System.Windows.Forms.MenuItem menuItemExport;
 		private System.Windows.Forms.PictureBox pictureBox1;
 
 		private LogIt p_mainForm;
@@ -74,10 +74,10 @@ namespace LogIt
 			this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Log));
 			this.mainMenu = new System.Windows.Forms.MainMenu(this.components);
-			this.menuItem1 = new System.Windows.Forms.MenuItem();
-			this.menuItem3 = new System.Windows.Forms.MenuItem();
+			this.menuItemReports = new System.Windows.Forms.MenuItem();
+			this.menuItemExport = new System.Windows.Forms.MenuItem();
 			this.menuItemModify = new System.Windows.Forms.MenuItem();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.menuItemHelp = new System.Windows.Forms.MenuItem();
 			this.menuItemAbout = new System.Windows.Forms.MenuItem();
 			this.mnuSetInterval = new System.Windows.Forms.MenuItem();
 			this.lblWhat = new System.Windows.Forms.Label();
@@ -95,7 +95,7 @@ namespace LogIt
 			this.btnSave = new System.Windows.Forms.Button();
 			this.btnLater = new System.Windows.Forms.Button();
 			this.btnAdd = new System.Windows.Forms.Button();
-			this.pnl1 = new System.Windows.Forms.Panel();
+			this.pnlEntries = new System.Windows.Forms.Panel();
 			this.lblHelp = new System.Windows.Forms.Label();
 			this.timerUpdate = new System.Windows.Forms.Timer(this.components);
 			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
@@ -103,31 +103,31 @@ namespace LogIt
 			this.timerWindowTime = new System.Windows.Forms.Timer(this.components);
 			this.pnlLogs.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
-			this.pnl1.SuspendLayout();
+			this.pnlEntries.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// mainMenu
 			// 
 			this.mainMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																					 this.menuItem1,
-																					 this.menuItem3,
+																					 this.menuItemReports,
+																					 this.menuItemExport,
 																					 this.menuItemModify,
-																					 this.menuItem2,
+																					 this.menuItemHelp,
 																					 this.menuItemAbout,
 																					 this.mnuSetInterval});
 			// 
-			// menuItem1
+			// menuItemReports
 			// 
-			this.menuItem1.DefaultItem = true;
-			this.menuItem1.Index = 0;
-			this.menuItem1.Text = "Reports";
-			this.menuItem1.Click += new System.EventHandler(this.menuItem1_Click);
+			this.menuItemReports.DefaultItem = true;
+			this.menuItemReports.Index = 0;
+			this.menuItemReports.Text = "Reports";
+			this.menuItemReports.Click += new System.EventHandler(this.menuItemReports_Click);
 			// 
-			// menuItem3
+			// menuItemExport
 			// 
-			this.menuItem3.Index = 1;
-			this.menuItem3.Text = "Export Log Entries";
-			this.menuItem3.Click += new System.EventHandler(this.menuItem3_Click);
+			this.menuItemExport.Index = 1;
+			this.menuItemExport.Text = "Export Log Entries";
+			this.menuItemExport.Click += new System.EventHandler(this.menuItemExport_Click);
 			// 
 			// menuItemModify
 			// 
@@ -135,11 +135,11 @@ namespace LogIt
 			this.menuItemModify.Text = "Modify Log Entries";
 			this.menuItemModify.Click += new System.EventHandler(this.menuItemModify_Click);
 			// 
-			// menuItem2
+			// menuItemHelp
 			// 
-			this.menuItem2.Index = 3;
-			this.menuItem2.Text = "Help";
-			this.menuItem2.Click += new System.EventHandler(this.menuItem2_Click);
+			this.menuItemHelp.Index = 3;
+			this.menuItemHelp.Text = "Help";
+			this.menuItemHelp.Click += new System.EventHandler(this.menuItemHelp_Click);
 			// 
 			// menuItemAbout
 			// 
@@ -312,15 +312,15 @@ namespace LogIt
 			this.btnAdd.Text = "Add Blank Entry";
 			this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
 			// 
-			// pnl1
+			// pnlEntries
 			// 
-			this.pnl1.AutoScroll = true;
-			this.pnl1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-			this.pnl1.Controls.Add(this.lblHelp);
-			this.pnl1.Location = new System.Drawing.Point(5, 77);
-			this.pnl1.Name = "pnl1";
-			this.pnl1.Size = new System.Drawing.Size(797, 211);
-			this.pnl1.TabIndex = 6;
+			this.pnlEntries.AutoScroll = true;
+			this.pnlEntries.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+			this.pnlEntries.Controls.Add(this.lblHelp);
+			this.pnlEntries.Location = new System.Drawing.Point(5, 77);
+			this.pnlEntries.Name = "pnlEntries";
+			this.pnlEntries.Size = new System.Drawing.Size(797, 211);
+			this.pnlEntries.TabIndex = 6;
 			// 
 			// lblHelp
 			// 
@@ -362,7 +362,7 @@ namespace LogIt
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(814, 360);
 			this.Controls.Add(this.labelDesc);
-			this.Controls.Add(this.pnl1);
+			this.Controls.Add(this.pnlEntries);
 			this.Controls.Add(this.btnAdd);
 			this.Controls.Add(this.btnLater);
 			this.Controls.Add(this.btnSave);
@@ -391,7 +391,7 @@ namespace LogIt
 			this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.Log_KeyPress);
 			this.pnlLogs.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
-			this.pnl1.ResumeLayout(false);
+			this.pnlEntries.ResumeLayout(false);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}
@@ -443,13 +443,13 @@ namespace LogIt
 		}
 		#endregion
 
-		#region btnAdd_Click() - adds a log entry to the pnl1 panel
+		#region btnAdd_Click() - adds a log entry to the pnlEntries panel
 		private void btnAdd_Click(object sender, System.EventArgs e)
 		{
 			ctlLogEntry le = new ctlLogEntry();
 			int Bottom = 0;
 
-			foreach(Control item in this.pnl1.Controls)
+			foreach(Control item in this.pnlEntries.Controls)
 			{
 				if (typeof(ctlLogEntry) == item.GetType())
 				{
@@ -460,7 +460,7 @@ namespace LogIt
 			// The new entry is stacked 5 px below the last entry found in the panel's control
 			// order.
 			le.Top = Bottom + 5;
-			pnl1.Controls.Add(le);
+			pnlEntries.Controls.Add(le);
 		}
 		#endregion
 
@@ -501,7 +501,7 @@ namespace LogIt
 		{
 			ctlLogEntry le = new ctlLogEntry();
 
-			foreach(Control item in this.pnl1.Controls)
+			foreach(Control item in this.pnlEntries.Controls)
 			{
 				if (typeof(ctlLogEntry) == item.GetType())
 				{
@@ -531,7 +531,7 @@ namespace LogIt
 			if (DataProcessor.loggedOnce)
 			{
 				float hoursUsed = 0, Remaining; 
-				foreach (Control item in pnl1.Controls)
+				foreach (Control item in pnlEntries.Controls)
 				{
 					// p_ctlLogEntry only supplies the type to compare with, and is reassigned to
 					// each match as the loop goes.
@@ -582,7 +582,7 @@ namespace LogIt
 			ArrayList hoursUsed = new ArrayList(); 
 			ArrayList keepRecords = new ArrayList();
 
-			foreach (Control item in pnl1.Controls)
+			foreach (Control item in pnlEntries.Controls)
 			{
 				if (item.GetType() == p_ctlLogEntry.GetType())
 				{
@@ -641,8 +641,8 @@ namespace LogIt
 		{
 			// The panel is emptied and only the help label and the kept entries are re-added.
 			// Starting at -5 puts the first entry at 0 and each next one 5 px below the previous one.
-			pnl1.Controls.Clear(); 
-			pnl1.Controls.Add(this.lblHelp);
+			pnlEntries.Controls.Clear(); 
+			pnlEntries.Controls.Add(this.lblHelp);
 
 			int top = -5; 
 
@@ -674,7 +674,7 @@ namespace LogIt
 				if (les != null)
 				{
 					les.Top = top + 5; 
-					pnl1.Controls.Add(les);
+					pnlEntries.Controls.Add(les);
 					top = les.Bottom; 
 				}
 			}
@@ -691,7 +691,7 @@ namespace LogIt
 			string nextTask = ""; 
 
 			//repopulate the drop down boxes with the stored values
-			foreach(Control item in pnl1.Controls)
+			foreach(Control item in pnlEntries.Controls)
 			{
 				if (item.GetType() == p_ctlLogEntry.GetType())
 				{
@@ -813,8 +813,8 @@ namespace LogIt
 		}
 		#endregion
 
-		#region menuItem1_Click() @see ReportDates
-		private void menuItem1_Click(object sender, System.EventArgs e)
+		#region menuItemReports_Click() @see ReportDates
+		private void menuItemReports_Click(object sender, System.EventArgs e)
 		{
 			System.Windows.Forms.Form reportForm = new ReportDates();
 			reportForm.TopMost = true;
@@ -829,7 +829,7 @@ namespace LogIt
 		private void checkOnActivate(object sender, System.EventArgs e)
 		{
 			int numcontrols=0;
-			foreach (Control item in pnl1.Controls)
+			foreach (Control item in pnlEntries.Controls)
 			{
 				if (typeof(ctlLogEntry) == item.GetType())
 				{
@@ -849,7 +849,7 @@ namespace LogIt
 				{
 					le.txtHours.Text = "1.0";
 				}
-				pnl1.Controls.Add(le); 
+				pnlEntries.Controls.Add(le); 
 			}
 			else
 			{
@@ -870,8 +870,8 @@ namespace LogIt
 		}
 		#endregion
 
-		#region menuItem2_Click()
-		private void menuItem2_Click(object sender, System.EventArgs e)
+		#region menuItemHelp_Click()
+		private void menuItemHelp_Click(object sender, System.EventArgs e)
 		{
 			System.Windows.Forms.Form helpForm = new Help();
 			helpForm.Show();
@@ -881,7 +881,7 @@ namespace LogIt
 		/// Exports the Log Entries to CSV (Comma Delimited) format in DOS Textmode.
 		/// </summary>
 
-		private void menuItem3_Click(object sender, System.EventArgs e)
+		private void menuItemExport_Click(object sender, System.EventArgs e)
 		{
 			this.Hide();
 			System.Windows.Forms.Form csv = new CSVDates();

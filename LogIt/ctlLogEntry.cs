@@ -25,7 +25,7 @@ namespace LogIt
 	    private System.Windows.Forms.Button btnDelete;
 	    public ComboBox cboTasks;
 	    private System.ComponentModel.IContainer components;
-        private Button button1;
+        private Button btnCost;
         private EntryForm prnt;
 
         private decimal _cost;
@@ -65,7 +65,7 @@ namespace LogIt
             this.errorProvider3 = new System.Windows.Forms.ErrorProvider(this.components);
             this.errorProvider4 = new System.Windows.Forms.ErrorProvider(this.components);
             this.cboTasks = new System.Windows.Forms.ComboBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnCost = new System.Windows.Forms.Button();
             this.lblAssociatedCost = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider2)).BeginInit();
@@ -177,15 +177,15 @@ namespace LogIt
             this.cboTasks.TabIndex = 3;
             this.cboTasks.Click += new System.EventHandler(this.cboTask_Click);
             // 
-            // button1
+            // btnCost
             // 
-            this.button1.Location = new System.Drawing.Point(726, 5);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(21, 21);
-            this.button1.TabIndex = 7;
-            this.button1.Text = "$";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnCost.Location = new System.Drawing.Point(726, 5);
+            this.btnCost.Name = "btnCost";
+            this.btnCost.Size = new System.Drawing.Size(21, 21);
+            this.btnCost.TabIndex = 7;
+            this.btnCost.Text = "$";
+            this.btnCost.UseVisualStyleBackColor = true;
+            this.btnCost.Click += new System.EventHandler(this.btnCost_Click);
             // 
             // lblAssociatedCost
             // 
@@ -200,7 +200,7 @@ namespace LogIt
             // ctlLogEntry
             // 
             this.Controls.Add(this.lblAssociatedCost);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.btnCost);
             this.Controls.Add(this.cboTasks);
             this.Controls.Add(this.btnDelete);
             this.Controls.Add(this.txtLastProportion);
@@ -650,7 +650,7 @@ namespace LogIt
         /// <summary>
         /// The cost dialog receives this row so it can set cost and cost_notes directly.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void btnCost_Click(object sender, EventArgs e)
         {
             Cost c = new Cost(this);
             c.ShowDialog();

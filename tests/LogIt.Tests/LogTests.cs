@@ -19,7 +19,7 @@ namespace LogIt.Tests
         static ctlLogEntry addRow(Log log, string project, string code, string note, string hours)
         {
             Gui.find<Button>(log, "btnAdd").PerformClick();
-            Control.ControlCollection rows = Gui.find<Panel>(log, "pnl1").Controls;
+            Control.ControlCollection rows = Gui.find<Panel>(log, "pnlEntries").Controls;
             ctlLogEntry row = (ctlLogEntry)rows[rows.Count - 1];
             row.cboProject.Text = project;
             row.cboProjCode.Text = code;
@@ -53,7 +53,7 @@ namespace LogIt.Tests
                     Gui.find<TextBox>(f, "txtCostNotes").Text = "parking";
                     Gui.find<Button>(f, "btnOK").PerformClick();
                 });
-                Gui.find<Button>(row, "button1").PerformClick();
+                Gui.find<Button>(row, "btnCost").PerformClick();
 
                 clickSave(log, row);
 
@@ -62,7 +62,7 @@ namespace LogIt.Tests
                 Assert.Equal(new string[] { "1.5", "Acme", "DEV", "_Default", "design review", "12.50", "parking" },
                     lines[0].Substring(20).Split('~'));
                 Assert.False(log.Visible);
-                Assert.Contains(row, Gui.find<Panel>(log, "pnl1").Controls.Cast<Control>());
+                Assert.Contains(row, Gui.find<Panel>(log, "pnlEntries").Controls.Cast<Control>());
                 Assert.Equal(new string[] { "Acme", "DEV", "design review", "" },
                     new string[] { row.cboProject.Text, row.cboProjCode.Text, row.txtNote.Text, row.txtHours.Text });
 
