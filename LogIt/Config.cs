@@ -115,12 +115,10 @@ namespace LogIt
             }
         }
 
-        public string helpFileFullPath
+        public string helpFileRelPathFromAppRoot
         {
             get
             {
-                // This returns the relative path from the application root, despite the property
-                // name; callers must prepend the install directory.
                 return ( m_helpFileRelPathFromAppRoot );
             }
         }

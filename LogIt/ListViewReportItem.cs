@@ -12,7 +12,7 @@ namespace LogIt
         /// Every column starts as an empty string, so a row built with the parameterless
         /// constructor shows blanks rather than null text.
         /// </summary>
-        private String m_Column6Value = String.Empty;
+        private String p_Column6Value = String.Empty;
         private String p_Column5Value = String.Empty;
         private String p_Column4Value = String.Empty;
         private String p_Column3Value = String.Empty;
@@ -94,11 +94,11 @@ namespace LogIt
         {
             get
             {
-                return m_Column6Value;
+                return p_Column6Value;
             }
             set
             {
-                m_Column6Value = value;
+                p_Column6Value = value;
             }
         }
 

@@ -473,20 +473,20 @@ namespace LogIt
 		{
 			if (DataProcessor.loggedOnce)
 			{
-				TimeSpan decodedtime; 
-				float designatorhours; 
+				TimeSpan elapsedTime; 
+				float elapsedHours; 
 				decimal minutes; 
 				
 				// Elapsed hours are whole days times 24, plus whole hours, plus minutes rounded to
 				// one decimal; seconds are dropped. For example, 1 day 2 h 20 min gives 24 + 2 +
 				// 0.3 = 26.3, shown as "26.30".
-				decodedtime = DateTime.Now - DataProcessor.lastEntryTime; 
-				designatorhours = decodedtime.Days * 24; 
-				designatorhours = designatorhours + Convert.ToSingle(decodedtime.Hours); 
-				minutes = Convert.ToDecimal(decodedtime.Minutes)/Convert.ToDecimal(60); 
-				designatorhours = designatorhours + Convert.ToSingle(System.Math.Round(Convert.ToSingle(minutes),1)); 
+				elapsedTime = DateTime.Now - DataProcessor.lastEntryTime; 
+				elapsedHours = elapsedTime.Days * 24; 
+				elapsedHours = elapsedHours + Convert.ToSingle(elapsedTime.Hours); 
+				minutes = Convert.ToDecimal(elapsedTime.Minutes)/Convert.ToDecimal(60); 
+				elapsedHours = elapsedHours + Convert.ToSingle(System.Math.Round(Convert.ToSingle(minutes),1)); 
 				
-				lblTimeSinceValue.Text = designatorhours.ToString("n2"); 
+				lblTimeSinceValue.Text = elapsedHours.ToString("n2"); 
 			}
 			else
 			{

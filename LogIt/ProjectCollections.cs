@@ -264,7 +264,7 @@ namespace LogIt
         string p_projectCode;
         string p_projectName;
         DateTime p_date;
-        string m_task;
+        string p_task;
         public ReportItem()
         {
         }
@@ -357,11 +357,11 @@ namespace LogIt
         {
             get
             {
-                return ( m_task );
+                return ( p_task );
             }
             set
             {
-                m_task = value;
+                p_task = value;
             }
         }
         #endregion decimal cost

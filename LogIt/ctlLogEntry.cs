@@ -263,10 +263,10 @@ namespace LogIt
                     this.cboTasks.DataSource = tasks;
 
                     bool match = false;
-                    foreach (string upd in codes) {
+                    foreach (string code in codes) {
                         // The match ignores case and surrounding spaces, but the text the user
                         // typed is restored as it was.
-                        if (upd.ToLower().Trim().Equals(codeText.ToLower().Trim())) {
+                        if (code.ToLower().Trim().Equals(codeText.ToLower().Trim())) {
                             this.cboProjCode.Text = codeText;
                             match = true;
                             break;
@@ -277,8 +277,8 @@ namespace LogIt
                     if (!match) { this.cboProjCode.SelectedIndex = -1; }
 
                     match = false;
-                    foreach (string updt in tasks) {
-                        if (updt.ToLower().Trim().Equals(taskText.ToLower().Trim())) {
+                    foreach (string task in tasks) {
+                        if (task.ToLower().Trim().Equals(taskText.ToLower().Trim())) {
                             this.cboTasks.Text = taskText;
                             match = true;
                             break;
