@@ -339,7 +339,7 @@ namespace LogIt
 			llEmail.Text = config.supportEmail;
 			// The mail client gets a mailto URI with a preset subject, not the bare address shown
 			// in the label.
-			llEmail.Links[0].LinkData = (object)("mailto:"+config.supportEmail+"?Subject=LogIt Support");
+			llEmail.Links[0].LinkData = "mailto:"+config.supportEmail+"?Subject=LogIt Support";
 			// An empty support URL hides both the "visit" label and the link, so the link can
 			// never be clicked with empty data.
 			if ( config.supportURL.Length > 0 ) {
@@ -350,7 +350,7 @@ namespace LogIt
 				// move the url to the bottom of the "visit" label
 				llURL.Top = lblURL.Top+20;
 				llURL.Text = config.supportURL;
-				llURL.Links[0].LinkData = (object)config.supportURL;
+				llURL.Links[0].LinkData = config.supportURL;
 				llURL.Visible = true;
 				llURL.Enabled = true;
 			} else {

@@ -42,9 +42,6 @@ namespace LogIt
             saveFileDialog1.Filter = "Comma Separated Value files|*.csv";
 
             bool output = false;
-            // Only the success path of this method reads this value; the failure message computes
-            // the directory again.
-            string thePathMaybe = System.IO.Path.GetDirectoryName( System.Windows.Forms.Application.ExecutablePath );
             DialogResult res = saveFileDialog1.ShowDialog();
             if ( res == DialogResult.OK )
             {

@@ -184,8 +184,6 @@ namespace LogIt
             ret[0] = getLogEntryCollExcludingDate(dat, lecFromFile);
             ret[1] = getLogEntryCollForOneDate(dat, lecFromFile);
 
-            lecFromFile = null;
-
             return ret;
         }
 
@@ -227,7 +225,6 @@ namespace LogIt
                             if (line1 == null || line1.Substring(0,1).Equals("#")) { continue; }
                         }
                         catch { continue; }
-                        outputLine = new string[8];
                         line = line1.Split('~');
                         if (line != null)
                         {
@@ -254,7 +251,6 @@ namespace LogIt
                 }
             }
 
-            line = null;
             return lineArraysFromDataFile;
         }
                
@@ -409,12 +405,12 @@ namespace LogIt
             {
                 try
                 {
-                    sr = new StreamReader(dataDir + "\\logitdata.da2");
+                    sr = new StreamReader(datafile3);
                     sb.Append(sr.ReadToEnd());
                 }
                 catch (Exception)
                 {
-                    Logger.getInstance().logMsg("Data conversion: Error reading " + dataDir + "\\logitdata.da2");
+                    Logger.getInstance().logMsg("Data conversion: Error reading " + datafile3);
                 }
                 finally
                 {
@@ -471,9 +467,9 @@ namespace LogIt
                 moveFile(datafile2, dataDir + "\\converted\\oldDataFile2.has_been_converted");                
 
             }
-            if (File.Exists(dataDir + "\\logitdata.da2"))
+            if (File.Exists(datafile3))
             {
-                moveFile(dataDir + "\\logitdata.da2", dataDir + "\\converted\\oldDataFile3.has_been_converted");                
+                moveFile(datafile3, dataDir + "\\converted\\oldDataFile3.has_been_converted");                
             }
             if (File.Exists(dataDir + "\\logitdata.dat"))
             {
@@ -562,7 +558,7 @@ namespace LogIt
             {
                 // Compares full timestamps, so with 90 days an entry at 08:00 ninety days ago
                 // drops out once the clock passes 08:00 today.
-                if (le.TimeLogged >= DateTime.Now.AddDays((double)(-daysToLookBackForActive)) )
+                if (le.TimeLogged >= DateTime.Now.AddDays(-daysToLookBackForActive) )
                 {
                    p_activeLogEntries.Add(le);
                 }
@@ -643,7 +639,7 @@ namespace LogIt
                         // Hours since today's midnight, rounded to one decimal; only whole minutes
                         // count, so seconds are dropped.
                         TimeSpan ts1 = le.TimeLogged - new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0, 0);
-                        newCrossedDayEntry.Hours = (float) Math.Round((double) ((float) ts1.Hours + ((float) ts1.Minutes/60)), 1);
+                        newCrossedDayEntry.Hours = (float) Math.Round(ts1.Hours + (float) ts1.Minutes/60, 1);
                         newCrossedDayEntry.ProjectCode = le.ProjectCode;
                         newCrossedDayEntry.Task = le.Task;
                         newCrossedDayEntry.Annotation = le.Annotation;

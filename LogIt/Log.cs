@@ -499,8 +499,6 @@ namespace LogIt
 		#region loadProportionateHours() - load hours proportionatley from the last log entered...
 		public void loadProportionateHours()
 		{
-			ctlLogEntry le = new ctlLogEntry();
-
 			foreach(Control item in this.pnlEntries.Controls)
 			{
 				if (typeof(ctlLogEntry) == item.GetType())
@@ -510,7 +508,7 @@ namespace LogIt
 					float TimeSince = 0;
 					try {
 						TimeSince = Convert.ToSingle(this.lblTimeSinceValue.Text);
-					} catch (Exception e) {}
+					} catch (Exception) {}
 					// Each entry's share of the last save is applied to the new elapsed time. For
 					// example, a share of 0.25 of 3.00 elapsed hours gives 0.75. Only empty hour
 					// boxes are filled, so typed values are never overwritten. If the label holds
@@ -666,7 +664,7 @@ namespace LogIt
 						les.lastProportion = 0;
 					}
 				} 
-				catch (Exception pe) 
+				catch (Exception) 
 				{
 					les.lastProportion = 0;
 				}	
@@ -682,7 +680,6 @@ namespace LogIt
 			//save values to the columar format to the file
 			//uses the 'DataProcessor'.writeLogEntriesToFile..
 			DataProcessor.getInstance().writeLogEntriesToFile(doNotKeepColl);
-			doNotKeepColl = null;
 
 			//Build current project information
 			string nextProjectEntry = ""; 
@@ -845,7 +842,7 @@ namespace LogIt
 					// which are "N/A" before anything has been logged this session.
 					le.txtHours.Text = this.lblTimeSinceValue.Text;
 				}
-				catch (Exception pe)
+				catch (Exception)
 				{
 					le.txtHours.Text = "1.0";
 				}
@@ -902,7 +899,7 @@ namespace LogIt
 			{
 				tmp = Convert.ToSingle(strText);
 			}
-			catch(Exception e)
+			catch(Exception)
 			{
 				tmp = 0f;
 			}	

@@ -40,7 +40,6 @@ namespace LogIt {
             rtnval[5] = linearray[4];
             rtnval[6] = "0";
             rtnval[7] = "";
-            linearray = null;
             return rtnval;
         }
 
@@ -54,7 +53,6 @@ namespace LogIt {
             rtnval[5] = linearray[5];
             rtnval[6] = "0";
             rtnval[7] = "";
-            linearray = null;
             return rtnval;
         }
     }
@@ -82,7 +80,7 @@ namespace LogIt {
         public float getSum(string key) {
             // Rounds to two places through decimal. An unknown key converts null to 0, so the
             // result is 0 rather than an error.
-            return (float)(float) Math.Round( Convert.ToDecimal(this.BaseGet(key)),2);
+            return (float) Math.Round( Convert.ToDecimal(this.BaseGet(key)),2);
         }
     }
 
