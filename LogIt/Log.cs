@@ -447,19 +447,19 @@ namespace LogIt
 		private void btnAdd_Click(object sender, System.EventArgs e)
 		{
 			ctlLogEntry le = new ctlLogEntry();
-			int Bottom = 0;
+			int bottom = 0;
 
 			foreach(Control item in this.pnlEntries.Controls)
 			{
 				if (typeof(ctlLogEntry) == item.GetType())
 				{
-					Bottom = item.Bottom;
+					bottom = item.Bottom;
 				}
 			}
 
 			// The new entry is stacked 5 px below the last entry found in the panel's control
 			// order.
-			le.Top = Bottom + 5;
+			le.Top = bottom + 5;
 			pnlEntries.Controls.Add(le);
 		}
 		#endregion
@@ -577,7 +577,6 @@ namespace LogIt
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
 			LogEntryColl lec = new LogEntryColl();
-			ArrayList hoursUsed = new ArrayList(); 
 			ArrayList keepRecords = new ArrayList();
 
 			foreach (Control item in pnlEntries.Controls)
